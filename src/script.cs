@@ -414,6 +414,8 @@ public class script : MonoBehaviour {
         starYs.Clear();
         stardestination = 124;
         currentstarposition = 124;
+        // Reloads the countdown from this run's speed, so at speed 0 it is 0 from the first step.
+        framestillnextmove = speed;
         // Rotates the arrow's transform back to 270 by the exact difference, so the drawn arrow
         // matches the reset heading. For example, from 300 the loop finds i = 30 and rotates by
         // -30.
