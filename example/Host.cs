@@ -90,6 +90,7 @@ public static class Host {
     }
 
     private static string Number(float value) {
-        return value.ToString("0.###", CultureInfo.InvariantCulture);
+        // Adding 0 turns a negative zero, such as the grid's y before any turn, into a plain 0.
+        return (MathF.Round(value, 3) + 0f).ToString("0.###", CultureInfo.InvariantCulture);
     }
 }
