@@ -72,6 +72,7 @@ public static class Host {
         }
         return "shown:" + shown
             + " | camera " + Number(game.maincamera.orthographicSize)
+            + " | scale menu " + Number(game.menu.transform.localScale.y) + " lose " + Number(game.youlosepanel.transform.localScale.y)
             + " | score \"" + game.scoretext.text + "\""
             + " | lose \"" + game.youlosescore.text + "\" \"" + game.highscore.text + "\""
             + " |" + Label(game.easytext, game.easyhs) + Label(game.mediumtext, game.mediumhs)
