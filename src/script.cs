@@ -91,12 +91,12 @@ public class script : MonoBehaviour {
         mobilepanel.transform.localScale = new Vector3((float)Screen.height * 0.0015f, (float)Screen.height * 0.0015f, mobilepanel.transform.localScale.z);
         mobilepanel.transform.position = new Vector3(mobilepanel.transform.position.x + ((mobilepanel.transform.localScale.x - 1) * 332) + 30, mobilepanel.transform.position.y + ((mobilepanel.transform.localScale.y - 1) * 332) + 30, mobilepanel.transform.position.z);
         menu.transform.localScale = new Vector3((float)Screen.width*0.00085f, (float)Screen.width * 0.00085f, menu.transform.localScale.z);
-        if (menu.transform.localScale.y > Screen.height)
+        if (menu.transform.localScale.y > (float)Screen.height*0.00085f*1.7f)
         {
 			menu.transform.localScale = new Vector3((float)Screen.height*0.00085f*1.7f, (float)Screen.height * 0.00085f*1.7f, menu.transform.localScale.z);
         }
         youlosepanel.transform.localScale = new Vector3((float)Screen.width * 0.00085f*0.9f, (float)Screen.width * 0.00085f*0.9f, youlosepanel.transform.localScale.z);
-        if (youlosepanel.transform.localScale.y > Screen.height)
+        if (youlosepanel.transform.localScale.y > (float)Screen.height * 0.00085f * 0.9f * 1.7f)
         {
             youlosepanel.transform.localScale = new Vector3((float)Screen.height * 0.00085f * 0.9f * 1.7f, (float)Screen.height * 0.00085f * 0.9f*1.7f, youlosepanel.transform.localScale.z);
         }

@@ -27,7 +27,11 @@ public class GameTests {
         foreach ((int width, int height, float size) in new[] { (1920, 1080, 5f), (1000, 680, 6f), (1080, 1920, 7f) }) {
             Screen.width = width;
             Screen.height = height;
-            Assert.Equal(size, Host.LoadScene().maincamera.orthographicSize);
+            script sized = Host.LoadScene();
+            Assert.Equal(size, sized.maincamera.orthographicSize);
+            // The menu and the lose panel scale with the width, but no more than 1.7 times the height allows.
+            Assert.Equal(Math.Min(width, height * 1.7f) * 0.00085f, sized.menu.transform.localScale.y, 4);
+            Assert.Equal(Math.Min(width, height * 1.7f) * 0.00085f * 0.9f, sized.youlosepanel.transform.localScale.y, 4);
         }
         Screen.width = 1920;
         Screen.height = 1080;
