@@ -152,7 +152,8 @@ public class script : MonoBehaviour {
                 }
             }
             starlight.GetComponent<Renderer>().material.color = new UnityEngine.Color(255, 255, 255, starlighttransperency);
-            // Picks a new target only after the star has fully settled on the current one.
+            // Picks a new target only after the star has fully settled on the current one, where it
+            // rests until the countdown runs out.
             // Random.Range with ints excludes the upper bound, so the target is 0 to 248.
             if (currentstarposition == stardestination && framestillnextmove == 0) {
                 stardestination = Random.Range(0, 249);
@@ -201,7 +202,7 @@ public class script : MonoBehaviour {
                     }
 
                 }
-            } else {
+            } else if (stardestination < currentstarposition) {
                 if (framestillnextmove == 0) {
                     currentstarposition--;
                 }
@@ -414,8 +415,9 @@ public class script : MonoBehaviour {
         starYs.Clear();
         stardestination = 124;
         currentstarposition = 124;
-        // Reloads the countdown from this run's speed, so at speed 0 it is 0 from the first step.
-        framestillnextmove = speed;
+        // Zeroes the countdown, so the first step picks the star's first target and the next places
+        // the star on its track, whatever count an earlier run left.
+        framestillnextmove = 0;
         // Rotates the arrow's transform back to 270 by the exact difference, so the drawn arrow
         // matches the reset heading. For example, from 300 the loop finds i = 30 and rotates by
         // -30.
