@@ -88,17 +88,17 @@ public class script : MonoBehaviour {
         // The touch panel scales with screen height (1000 px gives 1.5). The next line then shifts
         // the panel by 332 units per unit of extra scale, plus 30, so it keeps its corner margin
         // as it grows.
-        mobilepanel.transform.localScale = new Vector3((float)Screen.height * 0.0015f, (float)Screen.height * 0.0015f, mobilepanel.transform.localScale.z);
+        mobilepanel.transform.localScale = new Vector3(Screen.height * 0.0015f, Screen.height * 0.0015f, mobilepanel.transform.localScale.z);
         mobilepanel.transform.position = new Vector3(mobilepanel.transform.position.x + ((mobilepanel.transform.localScale.x - 1) * 332) + 30, mobilepanel.transform.position.y + ((mobilepanel.transform.localScale.y - 1) * 332) + 30, mobilepanel.transform.position.z);
-        menu.transform.localScale = new Vector3((float)Screen.width*0.00085f, (float)Screen.width * 0.00085f, menu.transform.localScale.z);
-        if (menu.transform.localScale.y > (float)Screen.height*0.00085f*1.7f)
+        menu.transform.localScale = new Vector3(Screen.width*0.00085f, Screen.width * 0.00085f, menu.transform.localScale.z);
+        if (menu.transform.localScale.y > Screen.height*0.00085f*1.7f)
         {
-			menu.transform.localScale = new Vector3((float)Screen.height*0.00085f*1.7f, (float)Screen.height * 0.00085f*1.7f, menu.transform.localScale.z);
+			menu.transform.localScale = new Vector3(Screen.height*0.00085f*1.7f, Screen.height * 0.00085f*1.7f, menu.transform.localScale.z);
         }
-        youlosepanel.transform.localScale = new Vector3((float)Screen.width * 0.00085f*0.9f, (float)Screen.width * 0.00085f*0.9f, youlosepanel.transform.localScale.z);
-        if (youlosepanel.transform.localScale.y > (float)Screen.height * 0.00085f * 0.9f * 1.7f)
+        youlosepanel.transform.localScale = new Vector3(Screen.width * 0.00085f*0.9f, Screen.width * 0.00085f*0.9f, youlosepanel.transform.localScale.z);
+        if (youlosepanel.transform.localScale.y > Screen.height * 0.00085f * 0.9f * 1.7f)
         {
-            youlosepanel.transform.localScale = new Vector3((float)Screen.height * 0.00085f * 0.9f * 1.7f, (float)Screen.height * 0.00085f * 0.9f*1.7f, youlosepanel.transform.localScale.z);
+            youlosepanel.transform.localScale = new Vector3(Screen.height * 0.00085f * 0.9f * 1.7f, Screen.height * 0.00085f * 0.9f*1.7f, youlosepanel.transform.localScale.z);
         }
         // Parks the star far outside the view while no run is active.
         star.transform.position = new Vector3(10000f, 0, star.transform.position.z);
@@ -171,7 +171,7 @@ public class script : MonoBehaviour {
                 } else {
                     // At speed 0 the countdown is always 0. This value is then never used, so the
                     // zero divisor, which for floats gives no exception, has no effect.
-                    offsetstarx = ((float)(speed - framestillnextmove) / ((float)speed * 10f));
+                    offsetstarx = ((speed - framestillnextmove) / (speed * 10f));
                 }
                 // The track has three straight legs. Indices below 82 run along the top at y 4.3
                 // (x = index/10). Indices 82 to 167 run down the right side at x 8.1. Higher
@@ -179,26 +179,26 @@ public class script : MonoBehaviour {
                 // y = 4.3 - (124-81)/10 = 0.
                 if (currentstarposition < 82) {
                     if (framestillnextmove == 0) {
-                        star.transform.position = new Vector3(((float)currentstarposition / 10f), 4.3f, star.transform.position.z);
+                        star.transform.position = new Vector3((currentstarposition / 10f), 4.3f, star.transform.position.z);
                     }
                     else {
-                        star.transform.position = new Vector3(((float)currentstarposition / 10f) + offsetstarx, 4.3f, star.transform.position.z);
+                        star.transform.position = new Vector3((currentstarposition / 10f) + offsetstarx, 4.3f, star.transform.position.z);
                     }
                 } else if (currentstarposition < 168) {
                     if (framestillnextmove == 0) {
-                        star.transform.position = new Vector3(8.1f, 4.3f - ((float)currentstarposition - 81f) / 10f, star.transform.position.z);
+                        star.transform.position = new Vector3(8.1f, 4.3f - (currentstarposition - 81f) / 10f, star.transform.position.z);
                     }
                     else {
                         // On the right leg a rising index means moving down, so the offset is
                         // subtracted from y rather than added to x.
-                        star.transform.position = new Vector3(8.1f, 4.3f - ((float)currentstarposition - 81f) / 10f - offsetstarx, star.transform.position.z);
+                        star.transform.position = new Vector3(8.1f, 4.3f - (currentstarposition - 81f) / 10f - offsetstarx, star.transform.position.z);
                     }
                 } else {
                     if (framestillnextmove == 0) {
-                        star.transform.position = new Vector3(8.1f - ((float)currentstarposition - 167f) / 10f, -4.3f, star.transform.position.z);
+                        star.transform.position = new Vector3(8.1f - (currentstarposition - 167f) / 10f, -4.3f, star.transform.position.z);
                     }
                     else {
-                        star.transform.position = new Vector3(8.1f - ((float)currentstarposition - 167f) / 10f - offsetstarx, -4.3f, star.transform.position.z);
+                        star.transform.position = new Vector3(8.1f - (currentstarposition - 167f) / 10f - offsetstarx, -4.3f, star.transform.position.z);
                     }
 
                 }
@@ -210,31 +210,31 @@ public class script : MonoBehaviour {
                 // When moving backwards, the step right after a reload uses 1/((speed+1)*10) in
                 // place of the general formula, which would give zero there.
                 if (framestillnextmove == speed) {
-                    offsetstarx = 1f / ((float)(speed+1) * 10f);
+                    offsetstarx = 1f / ((speed+1) * 10f);
                 }
                 else {
-                    offsetstarx = ((float)(speed - framestillnextmove) / ((float)speed * 10f));
+                    offsetstarx = ((speed - framestillnextmove) / (speed * 10f));
                 }
                 if (currentstarposition < 82) {
                     if (framestillnextmove == 0) {
-                        star.transform.position = new Vector3(((float)currentstarposition / 10f), 4.3f, star.transform.position.z);
+                        star.transform.position = new Vector3((currentstarposition / 10f), 4.3f, star.transform.position.z);
                     }
                     else {
-                        star.transform.position = new Vector3(((float)currentstarposition / 10f) - offsetstarx, 4.3f, star.transform.position.z);
+                        star.transform.position = new Vector3((currentstarposition / 10f) - offsetstarx, 4.3f, star.transform.position.z);
                     }
                 } else if (currentstarposition < 168) {
                     if (framestillnextmove == 0) {
-                        star.transform.position = new Vector3(8.1f, 4.3f - ((float)currentstarposition - 81f) / 10f, star.transform.position.z);
+                        star.transform.position = new Vector3(8.1f, 4.3f - (currentstarposition - 81f) / 10f, star.transform.position.z);
                     }
                     else {
-                        star.transform.position = new Vector3(8.1f, 4.3f - ((float)currentstarposition - 81f) / 10f + offsetstarx, star.transform.position.z);
+                        star.transform.position = new Vector3(8.1f, 4.3f - (currentstarposition - 81f) / 10f + offsetstarx, star.transform.position.z);
                     }
                 } else {
                     if (framestillnextmove == 0) {
-                        star.transform.position = new Vector3(8.1f - ((float)currentstarposition - 167f) / 10f, -4.3f, star.transform.position.z);
+                        star.transform.position = new Vector3(8.1f - (currentstarposition - 167f) / 10f, -4.3f, star.transform.position.z);
                     }
                     else {
-                        star.transform.position = new Vector3(8.1f - ((float)currentstarposition - 167f) / 10f + offsetstarx, -4.3f, star.transform.position.z);
+                        star.transform.position = new Vector3(8.1f - (currentstarposition - 167f) / 10f + offsetstarx, -4.3f, star.transform.position.z);
                     }
                 }
             }
@@ -428,7 +428,7 @@ public class script : MonoBehaviour {
                 while (arrowrotation - i != 270) {
                     i++;
                 }
-                arrow.transform.Rotate(0, 0, (float)i*-1f);
+                arrow.transform.Rotate(0, 0, i*-1f);
             }
             else
             {
@@ -444,8 +444,8 @@ public class script : MonoBehaviour {
         // Seeds the trail with 81 points from x 0 to 8.0 at y 0. The player at the origin is then
         // inside the collision box on the first step, before the star's own points build up.
         for (int i = 0; i < 81; i++) {
-            starXs.Add((float)i / 10f);
-            starYs.Add((float)0);
+            starXs.Add(i / 10f);
+            starYs.Add(0f);
         }
         mobilepanel.SetActive(true);
     }
